@@ -93,7 +93,7 @@ namespace Diplomatie
                 {
                     int m = _D.getMonsterNum(p);
 
-                    int n = _D.getMonster().getCarac(m, 3) * 40 / 12;
+                    int n = _D.getMonster().getCarac(m, 3) * 39 / 12;
                     setRectangle(_HP[n]);
                     draw(_HP[n], new Vector2(100, 25),Color.White,0.5f);
                 }
