@@ -133,6 +133,7 @@ namespace Evolvorous.Tests
         {
             using (Play p = new Play())
             {
+                p.placeOwn();
                 p._M.useMove(0, p._M.getMoveNb(0));
                 for (int i = 0; i < 10 && p._D.getTurn() == 0; i++)
                     p._G.RunOneFrame();
@@ -208,6 +209,7 @@ namespace Evolvorous.Tests
         {
             using (Play p = new Play())
             {
+                p.placeOwn();
                 while (p._D.getTurn() <= 13)
                 {
                     if (new[] { 0, 1, 2, 5, 9, 13 }.Contains(p._D.getTurn()))

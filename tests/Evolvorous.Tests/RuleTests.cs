@@ -100,6 +100,7 @@ namespace Evolvorous.Tests
         {
             using (Play p = new Play())
             {
+                p.placeOwn();
                 p._D.checkEndTurn(1);
                 Assert.Equal(0, p._D.getTurn());
                 p._M.useMove(0, p._M.getMoveNb(0));
