@@ -349,7 +349,7 @@ namespace Diplomatie
             int resInd = 0;
             for (int i = 0; i < 4; i++)
             {
-                if (_Res[num, i] > resInd)
+                if (_Res[num, i] > resVal)
                 {
                     if (_Res[num, i] > bestVal)
                     {

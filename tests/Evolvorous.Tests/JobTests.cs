@@ -200,6 +200,9 @@ namespace Evolvorous.Tests
                 Assert.Equal(kind, p._M.getBigRes(0));
                 Assert.Equal(kind, p._M.getSmallRes(0));
                 Assert.Equal(kind, p._M.getTeamCarac(0, 8));
+                float[,] res = (float[,])p.field("_Res", p._M);
+                res[0, 0] = 1.5f; res[0, 1] = 0.3f; res[0, 2] = 0.6f; res[0, 3] = 0;
+                Assert.Equal(3, p._M.getSmallRes(0));
                 p._G.RunOneFrame();
             }
         }

@@ -22,7 +22,7 @@ namespace Evolvorous.Tests
             _G.IsFixedTimeStep = false;
             _G.FirstInit();
             _G.RunOneFrame();
-            _D = (Data)typeof(Game1).GetField("_D", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(_G);
+            _D = (Data)field("_D", _G);
             _M = _D.getMonster();
             if (start)
             {
@@ -68,6 +68,15 @@ namespace Evolvorous.Tests
                     if (_D.areNeighbor(pos, new Point(x, y)))
                         res.Add(new Point(x, y));
             return res;
+        }
+
+        // reads, or with a value sets, a private field of the game
+        public object field(string name, object owner, object value = null)
+        {
+            FieldInfo info = owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            if (value != null)
+                info.SetValue(owner, value);
+            return info.GetValue(owner);
         }
 
         public void Dispose()
