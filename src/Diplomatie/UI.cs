@@ -30,6 +30,7 @@ namespace Diplomatie
             {
                 if(checkMouse("B", true, true) || checkMouse("A", true, true))
                     _G.setPause(! _G.getPause());
+                return;
             }
             
             if (_D.getTurn() == _D.getMaxTurn())

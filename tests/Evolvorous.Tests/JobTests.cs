@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using Diplomatie;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using Xunit;
 
@@ -17,7 +20,10 @@ namespace Evolvorous.Tests
                 Assert.Equal("Evolvorous", p._G.Window.Title);
                 Assert.True(p._G.getPause());
                 Assert.Equal(p._G.getScreenSize().X * 3, p._G.getScreenSize().Y * 4);
-                p._G.setPause(false);
+                // a right click on the title starts the game and ends no turn
+                p.field("_MouseNew", p._G.getUI(), new MouseState(0, 0, 0, ButtonState.Released, ButtonState.Released, ButtonState.Pressed, ButtonState.Released, ButtonState.Released));
+                typeof(UI).GetMethod("checkGamePress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p._G.getUI(), null);
+                Assert.False(p._G.getPause());
                 p._G.RunOneFrame();
 
                 int beasts = 0;
