@@ -11,6 +11,7 @@ namespace Diplomatie
         private UI _UI;
         private Sound _Sound;
         private GraphicsDeviceManager _Graphic;
+        private SpriteBatch _spriteBatch;
         public Microsoft.Xna.Framework.Rectangle _ScreenSize;
         
         public string gameName = "Evolvorous";
@@ -91,6 +92,7 @@ namespace Diplomatie
         /// </summary>
         protected override void LoadContent()
         {
+            _spriteBatch = new SpriteBatch(GraphicsDevice);
             _Draw.Load(Content);
             _Sound.load(Content);
         }
@@ -147,8 +149,6 @@ namespace Diplomatie
         /// <param name="gameTime">Provides a snapshot of timing values.</param>
         protected override void Draw(GameTime gameTime)
         {
-            SpriteBatch _spriteBatch = new SpriteBatch(GraphicsDevice);
-
             _Draw.DrawGame(_spriteBatch);
             
             base.Draw(gameTime);

@@ -20,11 +20,13 @@ namespace Evolvorous.Tests
                 Assert.Equal("Evolvorous", p._G.Window.Title);
                 Assert.True(p._G.getPause());
                 Assert.Equal(p._G.getScreenSize().X * 3, p._G.getScreenSize().Y * 4);
+                object batch = p.field("_Batch", p.field("_Draw", p._G));
                 // a right click on the title starts the game and ends no turn
                 p.field("_MouseNew", p._G.getUI(), new MouseState(0, 0, 0, ButtonState.Released, ButtonState.Released, ButtonState.Pressed, ButtonState.Released, ButtonState.Released));
                 typeof(UI).GetMethod("checkGamePress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p._G.getUI(), null);
                 Assert.False(p._G.getPause());
                 p._G.RunOneFrame();
+                Assert.Same(batch, p.field("_Batch", p.field("_Draw", p._G)));
 
                 int beasts = 0;
                 for (int i = 0; i < p._M.getMax(); i++)
