@@ -245,6 +245,8 @@ namespace Evolvorous.Tests
         {
             using (Play p = new Play())
             {
+                p._D.newTurn();
+                Assert.Equal(p._M.getTeamSize(0), p._D._Team[1]);
                 for (int i = 0; i < 60; i++)
                     p._D.newTurn();
                 Assert.Equal(50, p._D.getTurn());

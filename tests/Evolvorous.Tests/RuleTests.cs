@@ -103,12 +103,15 @@ namespace Evolvorous.Tests
                 p.placeOwn();
                 p._D.checkEndTurn(1);
                 Assert.Equal(0, p._D.getTurn());
+                p._M.useMove(0, p._M.getMoveNb(0));
+                p._D.checkEndTurn(1);
+                Assert.Equal(1, p._D.getTurn());
                 p._M.changeHP(0, -20);
                 Assert.True(p._D.isVisible(new Point(17, 13)) && p._D.isVisible(new Point(0, 0)));
                 p._D.checkEndTurn(1);
-                Assert.Equal(0, p._D.getTurn());
-                p._D.checkEndTurn(0);
                 Assert.Equal(1, p._D.getTurn());
+                p._D.checkEndTurn(0);
+                Assert.Equal(2, p._D.getTurn());
             }
         }
 
