@@ -57,7 +57,6 @@ namespace Diplomatie
             _HP[num] = -1;
             _STR[num] = 1;
             _DEX[num] = 1;
-            _HP[num] = -1;
             _Food[num,0] = -1;
             _Food[num,1] = -1;
             _Move[num] = -1;
@@ -116,21 +115,20 @@ namespace Diplomatie
         private int getBestResistance(int num)
         {
             float best = 0;
-            int teamBest = -1;
+            int bestInd = -1;
             for(int i = 0; i < 4; i++)
                 if (_Res[num, i] > best)
                 {
                     best = _Res[num, i];
-                    teamBest = i;
+                    bestInd = i;
                 }
             
-            return teamBest;
+            return bestInd;
         }
 
         internal int createMonster(Point pos, int resistance)
         {
-            float[] resCreate = new float[4];
-            return addMonster(pos, resCreate[0], resCreate[1], resCreate[2], resCreate[3], 0, 0, -1, 0, 0);
+            return addMonster(pos, 0, 0, 0, 0, 0, 0, -1, 0, 0);
         }
 
         internal Point getPos(int num)
@@ -406,12 +404,12 @@ namespace Diplomatie
 
         internal float getFoodRatio(int team)
         {
-            for (int i = 0; i < _D.getMonster().getMax(); i++)
+            for (int i = 0; i < getMax(); i++)
             {
-                if (_D.getMonster().getTeam(i) == team)
+                if (getTeam(i) == team)
                 {
-                    float food0 = _D.getMonster().getEat(i, 0);
-                    float food1 = _D.getMonster().getEat(i, 1);
+                    float food0 = getEat(i, 0);
+                    float food1 = getEat(i, 1);
 
                     float ratio = food0 - food1;
 
@@ -429,9 +427,9 @@ namespace Diplomatie
 
         internal float getTeamCarac(int team, int kind)
         {
-            for (int i = 0; i < _D.getMonster().getMax(); i++)
+            for (int i = 0; i < getMax(); i++)
             {
-                if (_D.getMonster().getTeam(i) == team)
+                if (getTeam(i) == team)
                 {
                     if (kind == 0)
                         return getBestResistance(i);
