@@ -154,7 +154,7 @@ namespace Diplomatie
                 pos = getRandomPos();
             }
             int type = _Random.Next(4);
-            int n = _Monster.createMonster(pos, type);
+            _Monster.createMonster(pos, type);
         }
 
         public void clearFog(Point pos, int dist)
