@@ -51,7 +51,7 @@ namespace Diplomatie
             _Mouth[1] = content.Load<Texture2D>("Monster/mouth" + 1);
             _HP = new Texture2D[40];
             for (int i = 1; i <= 40; i++)
-                _HP[i-1] = content.Load<Texture2D>("HUD/HP/" + (i) + "hp");
+                _HP[i-1] = content.Load<Texture2D>("HUD/HP/" + i + "hp");
             _Arrow = content.Load<Texture2D>("HUD/arrow");
             _Vorous = content.Load<Texture2D>("HUD/vorous");
             _Select = content.Load<Texture2D>("HUD/select");
@@ -128,8 +128,8 @@ namespace Diplomatie
             if (_D.getTurn() == _D.getMaxTurn())
             {
                 
-                for (int i = 0; i < 51; i++)
-                    drawMonster2(i);
+                for (int i = 0; i <= _D.getMaxTurn(); i++)
+                    drawSpeciesAtTurn(i);
             }
         }
 
@@ -266,7 +266,7 @@ namespace Diplomatie
                 {
                     Point old = new Point(i, j);
                     Vector2 decal = new Vector2();
-                    if (j % 2 == 0) decal = new Vector2((int)(cSize.X / 2), 0);
+                    if (j % 2 == 0) decal = new Vector2(cSize.X / 2, 0);
                     Vector2 pos = new Vector2(i * cSize.X - s.X + decal.X, _G._Start + j * cSize.Y - s.Y);
                     drawGround(old, pos);
                     old = correct(old);
@@ -274,7 +274,7 @@ namespace Diplomatie
                     {
                         Vector2 posDeco = new Vector2(pos.X + cSize.X / 6, pos.Y + cSize.Y / 6);
                         Point c = _D.getDeco(old);
-                        setRectangle(_Deco, c.X % 8, (int)c.X / 8, 8, 8);
+                        setRectangle(_Deco, c.X % 8, c.X / 8, 8, 8);
                         draw(_Deco, posDeco, Color.White, 0.375f);
                         if (_D.isVisible(old))
                         {
@@ -283,7 +283,7 @@ namespace Diplomatie
                     }
                     if (!_D.isVisible(old))
                     {
-                        setRectangle(_Ground[5], _G.getSlow() / (15), 0, 4, 1);
+                        setRectangle(_Ground[5], _G.getSlow() / 15, 0, 4, 1);
                         draw(_Ground[5], pos, Color.White, 0.5f);
                     }
                 }
@@ -304,25 +304,20 @@ namespace Diplomatie
         }
 
 
-        private void drawMonster2(int time)
+        private void drawSpeciesAtTurn(int turn)
         {
             Point cSize = _D.getCaseSize();
             setRectangle(_Monster[0, 0]);
             Color c1 = Color.White;
-            Vector2 posBody = new Vector2(10 + (time % 25) * 20, 25 + 50 * (int)(time / 25));
-            Vector2 posHead, posLeg;
+            Vector2 posBody = new Vector2(10 + (turn % 25) * 20, 25 + 50 * (turn / 25));
 
-            float str = _D._Strengh[time];
+            float str = _D._Strengh[turn];
             float len = 5;
 
             float sth = 0.5f + str / 4;
             float sts = 0.5f + len / 20;
-            float hth = str * 0.9f * 5;
-            float hts = str * 1.5f * 5;
-            float lth = len * 0.8f;
-            float lts = len * 1.55f;
-            posHead = new Vector2(hth, hts);
-            posLeg = new Vector2(lth, lts);
+            Vector2 posHead = new Vector2(str * 0.9f * 5, str * 1.5f * 5);
+            Vector2 posLeg = new Vector2(len * 0.8f, len * 1.55f);
 
             Vector2 pos;
 
@@ -333,9 +328,9 @@ namespace Diplomatie
                 int m = 0;
                 switch (i)
                 {
-                    case 0: m = _D._ResBig[time]; break;
-                    case 1: pos = new Vector2(posBody.X + 10 - posLeg.X, posBody.Y - posLeg.Y - cSize.Y * 3 / 4 + h); m = _D._ResBig[time]; break;
-                    default: m = _D._ResSmall[time]; break;
+                    case 0: m = _D._ResBig[turn]; break;
+                    case 1: pos = new Vector2(posBody.X + 10 - posLeg.X, posBody.Y - posLeg.Y - cSize.Y * 3 / 4 + h); m = _D._ResBig[turn]; break;
+                    default: m = _D._ResSmall[turn]; break;
                 }
                 if (i != 3)
                 {
@@ -347,11 +342,11 @@ namespace Diplomatie
                 else
                 {
                     pos = new Vector2(posBody.X + 10 - posLeg.X, posBody.Y - posLeg.Y - cSize.Y * 3 / 4 + h);
-                    int food = _D._Food[time];
+                    int food = _D._Food[turn];
                     draw(_Mouth[food], pos, c1, sts * 0.5f);
                 }
             }
-            int team = _D._Team[time];
+            int team = _D._Team[turn];
             pos = new Vector2(posBody.X + 12, posBody.Y - 30);
             draw(""+team,pos,Color.Black,0.5f);
         }
@@ -370,7 +365,6 @@ namespace Diplomatie
                 }
                 Color c1 = Color.White;
 
-                int move = _D.getMonster().getMoveNb(num);
                 float str = _D.getMonster().getStr(num);
                 float len = c[3];
 
