@@ -409,7 +409,7 @@ namespace Diplomatie
             _MonsterNum[pos.X, pos.Y] = val;
         }
 
-        internal Point getFreeNeighor(Point pos)
+        internal Point getFreeNeighbor(Point pos)
         {
             for (int i = 0; i < 6; i++)
             {

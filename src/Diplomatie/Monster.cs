@@ -152,7 +152,7 @@ namespace Diplomatie
             if (_HP[num] >= 12)
             {
                 _HP[num] = 12;
-                Free = _D.getFreeNeighor(_Pos[num]);
+                Free = _D.getFreeNeighbor(_Pos[num]);
                 if (Free.X != -1)
                 {
                     addMonster(Free, _Res[num, 0], _Res[num, 1], _Res[num, 2], _Res[num, 3], 
