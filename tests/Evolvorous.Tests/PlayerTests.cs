@@ -9,8 +9,8 @@ using Xunit;
 
 namespace Evolvorous.Tests
 {
-    // One test a job of the game, as a player plays it.
-    public class JobTests
+    // One test for each thing a player does, played as a player plays it.
+    public class PlayerTests
     {
         [Fact]
         public void startShowsTitleThenNewMap()

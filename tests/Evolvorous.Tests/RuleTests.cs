@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Evolvorous.Tests
 {
-    // The rules that the jobs rest on.
+    // The rules that play rests on.
     public class RuleTests
     {
         static Point findFree(Play p, int distance)
