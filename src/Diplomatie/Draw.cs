@@ -358,15 +358,10 @@ namespace Diplomatie
             if (num != -1)
             {
                 setRectangle(_Monster[0, 0]);
-                int[] c = new int[4];
-                for (int i = 0; i < 4;i++)
-                {
-                    c[i] = _D.getMonster().getCarac(num,i);
-                }
                 Color c1 = Color.White;
 
                 float str = _D.getMonster().getStr(num);
-                float len = c[3];
+                float len = _D.getMonster().getCarac(num, 3);
 
                 float sth = 0.5f + str / 4;
                 float sts = 0.5f + len / 20;
